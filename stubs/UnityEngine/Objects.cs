@@ -147,6 +147,7 @@ namespace UnityEngine
         public static void Load(string name)
         {
             objects = new List<GameObject>();
+            started.Clear();
             invokes.Clear();
             touching.Clear();
             destroyed.Clear();
@@ -176,6 +177,8 @@ namespace UnityEngine
             }
             Physics();
             objects.RemoveAll(destroyed.Contains);
+            started.RemoveWhere(b => destroyed.Contains(b.gameObject));
+            touching.RemoveWhere(pair => destroyed.Contains(pair.Item1.gameObject) || destroyed.Contains(pair.Item2.gameObject));
             destroyed.Clear();
             Input.EndFrame();
             if (levelToLoad != null)
