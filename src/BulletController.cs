@@ -22,9 +22,9 @@ public class BulletController : MonoBehaviour
         mainCam = FindObjectOfType<Camera>();
 
         thePlayer = GameObject.Find("Player");
-        // The spawn cost is skipped only when the score is exactly zero, so a negative score is
-        // still charged.
-        if (thePlayer.GetComponent<ScoreManager>().currentScore == 0) //in case that the player is already at 0 points it shouldnt draw from the player and just wont draw any points
+        // The spawn cost is skipped only when the player is gone or the score is exactly zero, so a
+        // negative score is still charged.
+        if (thePlayer == null || thePlayer.GetComponent<ScoreManager>().currentScore == 0) //in case that the player is already at 0 points it shouldnt draw from the player and just wont draw any points
         {
             Debug.Log("player had no points, can't draw any points from the player");
         }
@@ -58,9 +58,10 @@ public class BulletController : MonoBehaviour
             {
                 Debug.Log("thePlayer == null");
             }
-            // This runs even when thePlayer is null, so a missing player throws here after the log
-            // line.
-            thePlayer.GetComponent<ScoreManager>().AddPoints(pointsToAdd); //gives points to the player
+            else
+            {
+                thePlayer.GetComponent<ScoreManager>().AddPoints(pointsToAdd); //gives points to the player
+            }
             other.gameObject.GetComponent<EnemyHealthManager>().HurtEnemy(damage); //hurts the enemy that it collided with
             mainCam.GetComponent<CameraController>().Shake(shakeTime, shakeAmount); //gives the camera a little shake.
             Debug.Log("told enemy to kill itself");

@@ -155,6 +155,19 @@ public class GameTests
     }
 
     [Fact]
+    public void BulletFiredAsThePlayerDiesStillHurtsTheEnemyAndShakesTheCamera()
+    {
+        Load("Level 2");
+        Run("wait 61");
+        Place(3, 0, 3);
+        Find<PlayerHealthManager>("Player").HurtPlayer(3);
+        Run("key Space", "wait 17");
+        Assert.Null(Find("Player"));
+        Assert.Equal(0, Count("Enemy3(Clone)"));
+        Assert.NotEqual(new Vector3(0, 0, -25), Find("Main Camera").transform.position);
+    }
+
+    [Fact]
     public void EnemiesReachingThePlayerEndTheGameAndSpaceRestarts()
     {
         Load("Level 2");
