@@ -26,8 +26,8 @@ public class EnemyHealthManager : MonoBehaviour
             // reaching 3 or more.
             if (currentEnemyNumber < 3) //if its enemy number is below 3, spawn two new ones in its stead
             {
-                EnemyController enemyClone = Instantiate(nextEnemy, transform.position, transform.rotation); //spawning them
-                EnemyController enemyClone2 = Instantiate(nextEnemy, transform.position, transform.rotation);
+                Instantiate(nextEnemy, transform.position, transform.rotation); //spawning them
+                Instantiate(nextEnemy, transform.position, transform.rotation);
                 Instantiate(death, transform.position, transform.rotation); //spawning a death particle
                 Destroy(this.gameObject); //killing the enemy
                 Debug.Log("Enemy has been killed, and two new ones have spawned");

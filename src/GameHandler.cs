@@ -44,7 +44,7 @@ public class GameHandler : MonoBehaviour
                 currentEnemySpawnDelay = enemySpawnDelay; //i just wanted to test new functionalities in this so that i could learn a little bit more about the unity language.
                 // The particle spawns the enemy itself when its lifeTime ends, via
                 // ParticleController.
-                ParticleController particlesClone = Instantiate(spawnParticles, ranPos, Quaternion.identity); //play spawn particles and create an enemy
+                Instantiate(spawnParticles, ranPos, Quaternion.identity); //play spawn particles and create an enemy
             }
         }
         // Rounds to two decimals, so 3.14159 is shown as 3.14.

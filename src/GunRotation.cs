@@ -87,13 +87,13 @@ public class GunRotation : MonoBehaviour
                 {
                     // Firing is not rate limited, so each key press costs a shot through
                     // BulletController.
-                    BulletController bulletClone = Instantiate(bullet, firepoint.position, firepoint.rotation);
+                    Instantiate(bullet, firepoint.position, firepoint.rotation);
                     Debug.Log("fired bullet");
                 }
             }
             else if (Input.GetMouseButtonDown(0)) //shoot with left mouse button.
             {
-                BulletController bulletClone = Instantiate(bullet, firepoint.position, firepoint.rotation);
+                Instantiate(bullet, firepoint.position, firepoint.rotation);
                 Debug.Log("fired bullet");
             }
         }

@@ -28,10 +28,10 @@ public class ParticleController : MonoBehaviour
                 // was.
                 Vector3 newPosition = new Vector3(ranPos.x, transform.position.y, transform.position.z); // position for the new enemy, the same as the particles.
 
-                EnemyController enemyClone = Instantiate(enemyToSpawn, newPosition, Quaternion.identity); //spawn the new enemy
+                Instantiate(enemyToSpawn, newPosition, Quaternion.identity); //spawn the new enemy
                 // The follow-up particle prefab should leave spawnParticle off, or every expiry
                 // spawns another enemy.
-                ParticleController particleClone = Instantiate(particleToSpawn, newPosition, Quaternion.identity);  //spawn particles for the new enemy
+                Instantiate(particleToSpawn, newPosition, Quaternion.identity);  //spawn particles for the new enemy
 
             }
             Destroy(gameObject);
